@@ -86,6 +86,10 @@ public class InAppAmazon : Singleton<InAppAmazon> {
 
 	public void InitInApp ()
 	{
+		foreach (string productId in crossProductIds)
+		{
+			AddCallbackForPurchace (productId, DefaultInAppConsume);
+		}
 	}
 
 	/// <summary>
@@ -119,6 +123,7 @@ public class InAppAmazon : Singleton<InAppAmazon> {
 	
 	public void PurchaceConsumable(string productId, PurchaseAction purchaseAction = null,bool isShowDialog = true)
 	{
+		AmazonStore.Purchase (productId, didSucceed => OnMakePurchase (productId, didSucceed, purchaseAction));
 	}
 
 	

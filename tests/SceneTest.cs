@@ -22,7 +22,7 @@ public abstract class SceneTest : IDisposable
 		PlayerLoop.Unload ();
 		PlayerPrefs.DeleteAll ();
 		Time.timeScale = 1;
-		Chartboost.noAd = AdMob.noAd = Advertisement.noAd = false;
+		Chartboost.noAd = AdMob.noAd = Advertisement.noAd = AmazonStore.answersPaid = false;
 		foreach (Type network in new[] { typeof (Chartboost), typeof (AdMob) })
 		{
 			foreach (FieldInfo field in network.GetFields (BindingFlags.Static | BindingFlags.NonPublic))
