@@ -29,6 +29,7 @@ public static class Program
 				Debug.Log (step / 20 + " s: country check " + countryTest.isCountryAwailable + ", cross-promotion button shown " + crossPromo.GetComponent<Button> ().enabled);
 			}
 		}
+		commercial.HideBanner ();
 	}
 
 	// Builds the scene as a scene load does: serialized fields are set before the objects wake.

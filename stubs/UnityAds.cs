@@ -5,7 +5,7 @@ namespace UnityEngine.Advertisements
 {
 	public enum ShowResult
 	{
-		Failed, Skipped, Finished
+		Finished
 	}
 
 	public class ShowOptions

@@ -84,12 +84,17 @@ public class SceneTests : SceneTest
 	[Fact]
 	public void RandomPictureTakesSpriteAndBothColoursFromOneIndex ()
 	{
-		Load ();
-		ImageRndSellect picture = Find<ImageRndSellect> ("ImageRndSellect");
-		int id = Array.IndexOf (Field<Sprite[]> (picture, "sprites"), picture.GetComponent<Image> ().sprite);
-		Assert.InRange (id, 0, 2);
-		Assert.Equal (Field<Color[]> (picture, "textColors")[id], Field<Text> (picture, "text").color);
-		Assert.Equal (Field<Color[]> (picture, "textShadowColors")[id], Field<Text> (picture, "textShadow").color);
+		// Reloaded a few times, so that an index other than the sprite's shows.
+		for (int load = 0; load < 10; load++)
+		{
+			PlayerLoop.Unload ();
+			Load ();
+			ImageRndSellect picture = Find<ImageRndSellect> ("ImageRndSellect");
+			int id = Array.IndexOf (Field<Sprite[]> (picture, "sprites"), picture.GetComponent<Image> ().sprite);
+			Assert.InRange (id, 0, 2);
+			Assert.Equal (Field<Color[]> (picture, "textColors")[id], Field<Text> (picture, "text").color);
+			Assert.Equal (Field<Color[]> (picture, "textShadowColors")[id], Field<Text> (picture, "textShadow").color);
+		}
 	}
 
 	[Fact]
