@@ -10,6 +10,7 @@ public static class Program
 	{
 		BuildScene ();
 		CountryTest countryTest = GameObject.Find ("CountryTest").GetComponent<CountryTest> ();
+		CrossPromoBtn crossPromo = GameObject.Find ("CrossPromoBtn").GetComponent<CrossPromoBtn> ();
 		CommercialController commercial = CommercialController.Instance;
 		countryTest.StartCountryCheck ();
 		commercial.ShowBanner ();
@@ -25,7 +26,6 @@ public static class Program
 			PlayerLoop.Step (0.05f);
 			if (step % 20 == 0)
 			{
-				CrossPromoBtn crossPromo = GameObject.Find ("CrossPromoBtn").GetComponent<CrossPromoBtn> ();
 				Debug.Log (step / 20 + " s: country check " + countryTest.isCountryAwailable + ", cross-promotion button shown " + crossPromo.GetComponent<Button> ().enabled);
 			}
 		}
