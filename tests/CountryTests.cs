@@ -104,7 +104,7 @@ public class CountryTests : SceneTest
 		AssertButtonShown (true);
 		Assert.True (Find<Animation> ("CrossPromoBtn").isPlaying);
 		CrossPromoBtn button = Find<CrossPromoBtn> ("CrossPromoBtn");
-		PlayerPrefs.SetInt ("cp" + SceneTests.Field<string> (button, "bundle"), 1);
+		PlayerPrefs.SetInt ("cp" + Field<string> (button, "bundle"), 1);
 		Run (1);
 		AssertButtonShown (false);
 	}

@@ -50,6 +50,12 @@ public abstract class SceneTest : IDisposable
 		return GameObject.Find (name).GetComponent<T> ();
 	}
 
+	// Reads a serialized or private field, as the engine's inspector would show it.
+	protected static T Field<T> (object component, string name)
+	{
+		return (T)component.GetType ().GetField (name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue (component);
+	}
+
 	protected static void Run (float seconds)
 	{
 		for (int step = 0; step < Math.Round (seconds / 0.05f); step++)
@@ -110,10 +116,5 @@ public class SceneTests : SceneTest
 	{
 		Assert.True (IosAppChecker.IsAppExist ("app://", true));
 		Assert.False (IosAppChecker.IsAppExist ("app://"));
-	}
-
-	internal static T Field<T> (object component, string name)
-	{
-		return (T)component.GetType ().GetField (name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue (component);
 	}
 }
