@@ -199,9 +199,10 @@ public class CommercialController : Singleton<CommercialController>
 			// in the lambda instead.
 			_rewardReturn = rewardReturn;
 			Chartboost.showRewardedVideo(CBLocation.MainMenu);
+			isCharRewardLoaded = false;
 			isCanShow = true;
 		} 
-		else if(Advertisement.IsReady ())
+		else if(Advertisement.IsReady ("rewardedVideoZone"))
 		{
 			isCanShow = true;
 			Advertisement.Show ("rewardedVideoZone", new ShowOptions {
@@ -225,11 +226,11 @@ public class CommercialController : Singleton<CommercialController>
 
 	public bool IsRewardVideoAwailable ()
 	{
-		return isCharRewardLoaded || supersonicRewarded || Advertisement.IsReady ();
+		return isCharRewardLoaded || supersonicRewarded || Advertisement.IsReady ("rewardedVideoZone");
 	}
 	
 	/// <summary>
-	/// Restores the game clock paused by RunChart.
+	/// Restores the game clock paused by RunChart; didFailedInterstitial does too when the show fails.
 	/// </summary>
 	void didCloseInterstitial(CBLocation location)
 	{
@@ -247,6 +248,7 @@ public class CommercialController : Singleton<CommercialController>
 	void didFailedInterstitial(CBLocation location, CBImpressionError error)
 	{
 		Debug.Log("didFailedInterstitial: " + error);
+		Time.timeScale = 1;
 	}
 	
 	public void StartLoadInterstitial()
@@ -288,8 +290,8 @@ public class CommercialController : Singleton<CommercialController>
 	}
 	
 	/// <summary>
-	/// Pauses the game with timeScale 0 while the interstitial is up; didCloseInterstitial sets it
-	/// back to 1.
+	/// Pauses the game with timeScale 0 while the interstitial is up; didCloseInterstitial, or
+	/// didFailedInterstitial when it fails, sets it back to 1.
 	/// </summary>
 	void RunChart()
 	{

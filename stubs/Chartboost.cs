@@ -59,6 +59,11 @@ namespace ChartboostSDK
 
 		public static void showInterstitial (CBLocation location)
 		{
+			if (noAd)
+			{
+				didFailToLoadInterstitial?.Invoke (location, CBImpressionError.NoAdFound);
+				return;
+			}
 			Debug.Log ("Chartboost: interstitial shown at " + location);
 			didDisplayInterstitial?.Invoke (location);
 			didCloseInterstitial?.Invoke (location);

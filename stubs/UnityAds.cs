@@ -28,7 +28,7 @@ namespace UnityEngine.Advertisements
 			Debug.Log ("Unity Ads: initialized " + gameId);
 		}
 
-		public static bool IsReady ()
+		public static bool IsReady (string placementId)
 		{
 			return !noAd;
 		}

@@ -75,6 +75,17 @@ public class AdsTests : SceneTest
 	}
 
 	[Fact]
+	public void InterstitialFromChartboostThatFailsToShowUnpausesTheGame ()
+	{
+		CommercialController commercial = LoadCommercial ();
+		Chartboost.noAd = AdMob.noAd = true;
+		commercial.ShowUpInterstitial (0, 1);
+		Run (0.1f);
+		Assert.Contains ("RunChart", Log);
+		Assert.Equal (1, Time.timeScale);
+	}
+
+	[Fact]
 	public void InterstitialFromAdMobWhenChartboostHasNone ()
 	{
 		Chartboost.noAd = true;
