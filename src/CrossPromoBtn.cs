@@ -10,25 +10,25 @@ public class CrossPromoBtn : MonoBehaviour
 
 	public MeshRenderer offerwallMeshRenderer;
 	public BoxCollider offerwallBoxCollider;
-	private Image cI;
-	private Button cb;
-	private ParticleSystem cPS;
+	private Image image;
+	private Button button;
+	private ParticleSystem particles;
 
 	bool isShow = true;
 
 	private void Awake()
 	{
-		cI = gameObject.GetComponent<Image>();
-		cb = gameObject.GetComponent<Button>();
-		cPS = gameObject.GetComponentInChildren<ParticleSystem>();
+		image = gameObject.GetComponent<Image>();
+		button = gameObject.GetComponent<Button>();
+		particles = gameObject.GetComponentInChildren<ParticleSystem>();
 		myAnimation = GetComponent<Animation>();
 
 		// The "cp"+bundle flag hides the promo button and shows the offerwall instead.
 		if (PlayerPrefs.GetInt("cp"+bundle) == 1)
 		{
-			cI.enabled = false;
-			cb.enabled = false;
-			cPS.Stop();
+			image.enabled = false;
+			button.enabled = false;
+			particles.Stop();
 			offerwallMeshRenderer.enabled = true;
 			offerwallBoxCollider.enabled = true;
 		}
@@ -53,9 +53,9 @@ public class CrossPromoBtn : MonoBehaviour
 		if(PlayerPrefs.GetInt ("cp"+bundle, 0) == 1 ||
 			!countryTest.isCountryAwailable)
 		{
-			cI.enabled = false;
-			cb.enabled = false;
-			cPS.Stop();
+			image.enabled = false;
+			button.enabled = false;
+			particles.Stop();
 			offerwallMeshRenderer.enabled = true;
 			offerwallBoxCollider.enabled = true;
 			isShow = false;
@@ -66,9 +66,9 @@ public class CrossPromoBtn : MonoBehaviour
 			offerwallMeshRenderer.enabled = false;
 			offerwallBoxCollider.enabled = false;
 			isShow = true;
-			cI.enabled = true;
-			cb.enabled = true;
-			cPS.Play();
+			image.enabled = true;
+			button.enabled = true;
+			particles.Play();
 			myAnimation.enabled = true;
 			myAnimation.Play(PlayMode.StopAll);
 		}
