@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class InAppAmazon : Singleton<InAppAmazon> {
 
-	public delegate void PurchaseAction(string v,bool didSucceed);
+	public delegate void PurchaseAction(string productId,bool didSucceed);
 	public delegate void ShowDialog(bool didSucceed);
 	ShowDialog _showDialogCallback;
 
@@ -95,15 +95,15 @@ public class InAppAmazon : Singleton<InAppAmazon> {
 	/// <summary>
 	/// Adds the callback, or overwrites an existing one for productId.
 	/// </summary>
-	public void AddCallbackForPurchace(string productId,PurchaseAction PurchaseAction)
+	public void AddCallbackForPurchace(string productId,PurchaseAction purchaseAction)
 	{
 		if(!purchaseEvent.ContainsKey(productId))
 		{
-			purchaseEvent.Add(productId,PurchaseAction);
+			purchaseEvent.Add(productId,purchaseAction);
 		}
 		else
 		{
-			purchaseEvent[productId] = PurchaseAction;
+			purchaseEvent[productId] = purchaseAction;
 		}
 	}
 
@@ -111,12 +111,12 @@ public class InAppAmazon : Singleton<InAppAmazon> {
 	/// Only successful purchases are broadcast, and it needs an active object named "InAppControl"
 	/// in the scene or Find returns null and the call throws.
 	/// </summary>
-	private void DefaultInAppConsume(string v, bool didSucceed)
+	private void DefaultInAppConsume(string productId, bool didSucceed)
 	{
 		if(didSucceed)
 		{
 			GooglePurchaseTemplate tempTransaction = new GooglePurchaseTemplate();
-			tempTransaction.SKU = v;
+			tempTransaction.SKU = productId;
 			GameObject.Find("InAppControl").BroadcastMessage("ResivedTransaction",tempTransaction);
 		}
 	}
