@@ -37,7 +37,7 @@ public class CommercialController : Singleton<CommercialController>
 	bool supersonicRewarded;
 
 	private int amazonTiks;
-	private bool isAddMobCanLoad = true;
+	private bool isAdMobCanLoad = true;
 	private string chartboostArea = "After Run";
 
 	public bool isChartBostOnScreen{get; private set;}
