@@ -71,8 +71,7 @@ public class CountryTest : MonoBehaviour
 
 	public void StartCountryCheck() {
 		// A stored 1 skips both the language and the network check on later launches.
-		int isSaveCountry = PlayerPrefs.GetInt("CountryTest",0);
-		if(isSaveCountry == 1) {
+		if(PlayerPrefs.GetInt("CountryTest",0) == 1) {
 			isCountryAwailable = true;
 			return ;
 		}
