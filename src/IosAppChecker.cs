@@ -3,9 +3,9 @@ using UnityEngine;
 public class IosAppChecker : MonoBehaviour {
 	
 	/// <summary>
-	/// Always returns defaultValue; theAppSCheme is not examined.
+	/// Always returns defaultValue; theAppScheme is not examined.
 	/// </summary>
-	public static bool IsAppExist(string theAppSCheme, bool defaultValue = false)
+	public static bool IsAppExist(string theAppScheme, bool defaultValue = false)
 	{
 		return defaultValue;
 	}
