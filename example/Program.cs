@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Plays the engine's part: loads the scene that the scripts expect, calls each job where the game's
+// Plays the engine's part: loads the scene that the scripts expect, calls each feature where the game's
 // own buttons and scripts would, and runs the player loop.
 public static class Program
 {
