@@ -77,9 +77,9 @@ public class CountryTest : MonoBehaviour
 		}
 
 		SystemLanguage countryTag = Application.systemLanguage;
-		foreach (SystemLanguage allowedStr in allowedLanguage)
+		foreach (SystemLanguage language in allowedLanguage)
 		{
-			if (countryTag == allowedStr)
+			if (countryTag == language)
 			{
 				isCountryAwailable = true;
 				PlayerPrefs.SetInt("CountryTest", 1);
